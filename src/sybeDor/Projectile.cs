@@ -10,7 +10,7 @@ namespace sybeDor
 {
 	public abstract class Projectile : DisplayableObject
 	{
-		protected bool k = false;
+		protected bool dead = false;
 		
 		public abstract override void Update(double deltaTime);
 		public abstract override void Draw(double deltaTime);

@@ -64,6 +64,12 @@ namespace sybeDor
 		/// </summary>
 		private static Font currentFont;
 
+		/// <summary>
+		/// The game's own space, in which ScoreBoard and TabSet keep their bounds and turn touches.
+		/// </summary>
+		public static int s_iScreenWidth = Constants.WIDTH;
+		public static int s_iScreenHeight = Constants.HEIGHT;
+
 
 		/// <summary>
 		/// 初期化します.
