@@ -36,11 +36,13 @@ namespace Sce.PlayStation.Core.Graphics
 	public class GraphicsContext : IDisposable
 	{
 		private readonly FrameBuffer screen = new FrameBuffer(960, 544);
-		private readonly Stopwatch pace = Stopwatch.StartNew();
 		private Texture2D texture;
-		private List<string> drawn = new List<string>();
-		private List<string> previous = new List<string>();
-		private int frames;
+
+		// The device has one screen, which every context draws on.
+		private static readonly Stopwatch pace = Stopwatch.StartNew();
+		private static List<string> drawn = new List<string>();
+		private static List<string> previous = new List<string>();
+		private static int frames;
 
 		public FrameBuffer Screen { get { return screen; } }
 

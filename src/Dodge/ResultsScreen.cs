@@ -12,6 +12,7 @@ namespace Dodge
     {
         private sybeDor.SimpleSprite m_pBackground;
         private ScoreBoard m_pScoreboard;
+        private TabSet m_pTabSet;
         private int m_iRoundScore;
         private Sce.PlayStation.Core.Imaging.Font m_pSmallFont;
         private Sce.PlayStation.Core.Imaging.Font m_pLargeFont;
@@ -31,6 +32,7 @@ namespace Dodge
             panelTitles.Add("All Time");
             panelTitles.Add("Daily");
             panelTitles.Add("Friends");
+            m_pTabSet = new TabSet(pGraphics, new sybeDor.Point(50.0f, 50.0f), panelTitles);
             m_pSmallFont = new Sce.PlayStation.Core.Imaging.Font("/Application/resources/font.ttf", 30, Sce.PlayStation.Core.Imaging.FontStyle.Regular); 
             m_pLargeFont = new Sce.PlayStation.Core.Imaging.Font("/Application/resources/font.ttf", 80, Sce.PlayStation.Core.Imaging.FontStyle.Regular); 
             SoundManager.GetInstance().ChangeState(SoundManager.State.GAME_MENU);
@@ -74,6 +76,7 @@ namespace Dodge
                 }
             }
             m_pScoreboard.HandleInput(touchData);
+            m_pTabSet.HandleInput(touchData);
         }
 
         public override void Render(float fDeltaTime)
@@ -83,6 +86,7 @@ namespace Dodge
             m_pGraphics.Enable(EnableMode.Blend);
             m_pGraphics.SetBlendFunc(BlendFuncMode.Add, BlendFuncFactor.SrcAlpha, BlendFuncFactor.OneMinusSrcAlpha);
             m_pScoreboard.Draw(fDeltaTime);
+            m_pTabSet.Draw(fDeltaTime);
             sybeDor.SampleDraw.DrawText("Play Again!", 0xffffffff, m_pLargeFont, 780, 550);
             sybeDor.SampleDraw.DrawText("Score:" + m_iRoundScore, 0xffffffff, m_pLargeFont, (int)(900 - Math.Floor(Math.Log10(m_iRoundScore) + 1) * 25.0), 75);
             sybeDor.SampleDraw.DrawText("About", 0xffffffff, m_pSmallFont, 1150, 10);

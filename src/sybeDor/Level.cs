@@ -20,6 +20,7 @@ namespace sybeDor
 
 		// projectiles, enemies within this Level
 		private TomatoContainer tomatoes;
+		private HelmetContainer helmets;
 		private Coins coins;
 		private double stateTime;
 		
@@ -30,6 +31,7 @@ namespace sybeDor
 			stateTime = 0.0;
 
 			tomatoes = new TomatoContainer(engine, graphics);
+			helmets = new HelmetContainer(engine, graphics);
 			coins = new Coins(engine,graphics);
 		}
 		
@@ -38,6 +40,7 @@ namespace sybeDor
 			stateTime += deltaTime;
 
 			tomatoes.Update(deltaTime, lastKnownPlayerLocation);
+			helmets.Update(deltaTime, lastKnownPlayerLocation);
 			coins.Update(deltaTime, lastKnownPlayerLocation);
 			
 			if (tomatoes.GetProjectileNumber() < 12 && tomatoes.IsOkToAdd())
@@ -49,13 +52,14 @@ namespace sybeDor
 		public override void Draw(double deltaTime)
 		{
 			tomatoes.Draw(deltaTime);
+			helmets.Draw(deltaTime);
 			coins.Draw(deltaTime);
 		}
 		
-		// returns true when the player was hit by a tomato
+		// returns true when the player was hit by a tomato or a helmet
 		public Boolean CheckForCollision(Rectangle player)
 		{
-			if (tomatoes.CheckForCollisions(player))
+			if (tomatoes.CheckForCollisions(player) || helmets.CheckForCollisions(player))
 			{
 				return true;
 			}
