@@ -31,8 +31,9 @@ namespace Dodge.Tests
 		}
 	}
 
-	// The game as GameFramework starts it. The textures, sounds and highscore count are static,
-	// and an earlier test may have released or counted them, so they are made afresh first.
+	// The game as GameFramework starts it, with no highscores saved. The textures, sounds, music
+	// and highscore count are static, and an earlier test may have released or counted them, so
+	// they are made afresh first, as the splash screen makes them.
 	public class Game
 	{
 		private static readonly TouchInput input = new TouchInput();
@@ -49,24 +50,31 @@ namespace Dodge.Tests
 			SystemEvents.CheckEvents();
 		}
 
+		public const string HIGHSCORES = "/Documents/Highscores/hs.txt";
+
 		public Game()
 		{
+			if (File.Exists(HIGHSCORES))
+				File.Delete(HIGHSCORES);
 			sybeDor.Assets.Preload();
 			sybeDor.Assets.Load();
 			SoundManager.GetInstance().Load();
+			SoundManager.GetInstance().ChangeState(SoundManager.State.GAME_SPLASH);
 			new HighscoreIO();
 			Engine.Initialize();
+			output.GetStringBuilder().Clear();
 		}
 
 		// Runs one frame of fDeltaTime seconds with the touch line, if any; returns what the
-		// stand-in printed.
+		// stand-in printed since the last frame.
 		public string Frame(float fDeltaTime, string touch = null)
 		{
 			if (touch != null)
 				input.Send(touch);
-			output.GetStringBuilder().Clear();
 			Engine.Frame(fDeltaTime);
-			return output.ToString();
+			string printed = output.ToString();
+			output.GetStringBuilder().Clear();
+			return printed;
 		}
 
 		// A touch line at a point of the game's 1280x720 space.

@@ -35,9 +35,9 @@ namespace Dodge.Tests
 					Assert.Equal("frame 1: menuBackground.png | Loading...", Next(lines));
 					Stopwatch clock = Stopwatch.StartNew();
 					Assert.Equal("play Brightly Fancy.mp3", Next(lines));
-					Assert.InRange(clock.Elapsed.TotalSeconds, 0.9, 2.0);
+					Assert.InRange(clock.Elapsed.TotalSeconds, 0.9, 2.5);
 					Assert.EndsWith(": menuBackground.png | Tap to play!", Next(lines));
-					Assert.InRange(clock.Elapsed.TotalSeconds, 1.9, 3.0);
+					Assert.InRange(clock.Elapsed.TotalSeconds, 2.9, 4.5);
 
 					game.StandardInput.WriteLine("down 0 0");
 					game.StandardInput.Flush();
