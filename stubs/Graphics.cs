@@ -30,7 +30,7 @@ namespace Sce.PlayStation.Core.Graphics
 		public int Height { get { return Rectangle.Height; } }
 		public ImageRect Rectangle { get; }
 
-		internal FrameBuffer(int width, int height) { Rectangle = new ImageRect(0, 0, width, height); }
+		internal FrameBuffer(int width, int height) { Rectangle = new ImageRect(width, height); }
 	}
 
 	public class GraphicsContext : IDisposable

@@ -16,9 +16,9 @@ namespace Sce.PlayStation.Core.Imaging
 
 	public struct ImageRect
 	{
-		public int X, Y, Width, Height;
+		public int Width, Height;
 
-		public ImageRect(int x, int y, int width, int height) { X = x; Y = y; Width = width; Height = height; }
+		public ImageRect(int width, int height) { Width = width; Height = height; }
 	}
 
 	public struct ImageSize
