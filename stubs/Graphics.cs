@@ -21,7 +21,7 @@ namespace Sce.PlayStation.Core.Graphics
 	public enum BlendFuncMode { Add }
 	public enum BlendFuncFactor { SrcAlpha, OneMinusSrcAlpha }
 	public enum DrawMode { TriangleStrip, TriangleFan }
-	public enum VertexFormat { Float2, Float3, Float4 }
+	public enum VertexFormat { Float2 = 2, Float3 = 3, Float4 = 4 }
 	public enum PixelFormat { Rgba }
 
 	public class FrameBuffer
@@ -151,6 +151,8 @@ namespace Sce.PlayStation.Core.Graphics
 
 	public class VertexBuffer : IDisposable
 	{
+		private readonly VertexFormat[] formats;
+
 		public int VertexCount { get; }
 
 		public VertexBuffer(int vertexCount, params VertexFormat[] formats) : this(vertexCount, 0, formats) { }
@@ -158,9 +160,19 @@ namespace Sce.PlayStation.Core.Graphics
 		public VertexBuffer(int vertexCount, int indexCount, params VertexFormat[] formats)
 		{
 			VertexCount = vertexCount;
+			this.formats = formats;
 		}
 
-		public void SetVertices(int stream, float[] vertices) { }
+		/// <summary>
+		/// The buffer holds VertexCount values of the stream's format, so an array of another
+		/// length throws.
+		/// </summary>
+		public void SetVertices(int stream, float[] vertices)
+		{
+			if (vertices.Length != VertexCount * (int)formats[stream])
+				throw new ArgumentException("the array does not fit the format of stream " + stream);
+		}
+
 		public void SetIndices(ushort[] indices) { }
 		public void Dispose() { }
 	}

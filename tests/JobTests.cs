@@ -87,7 +87,11 @@ namespace Dodge.Tests
 			Game game = new Game();
 			game.Engine.ChangeScreen(new MoreInfoScreen(game.Engine, game.Graphics));
 			Assert.Contains("Thanks for playing | Tap to go back", game.Frame(0.1f));
+			// The score of 0 that the way back brings is drawn on the 960x544 screen too.
+			SampleSprite score = new SampleSprite("Score:0", 0xffffffff, new Font("/Application/resources/font.ttf", 80, FontStyle.Regular), 0, 0);
+			SampleDraw.AddSprite("Score:0", score);
 			Assert.Matches("Play Again! \\| Score:0 \\| About", game.Frame(0.1f, Game.Touch("down", 640, 360)));
+			Assert.InRange(score.PositionX, 0, 959);
 		}
 
 		[Fact]
@@ -131,6 +135,12 @@ namespace Dodge.Tests
 			game.Frame(0.1f);
 			SampleDraw.DrawText("Cached", 0xffffffff, font, 0, 0);
 			Assert.Equal(600, sprite.PositionX);
+
+			// A sprite stored under a key of its own is found and moved by that key.
+			SampleSprite keyed = new SampleSprite("Keyed", 0xffffffff, font, 0, 0);
+			SampleDraw.AddSprite("key", keyed);
+			SampleDraw.AddSprite("key", "Keyed", 0xffffffff, font, 100, 50);
+			Assert.Equal(100, keyed.PositionX);
 		}
 	}
 }

@@ -77,6 +77,21 @@ namespace Dodge.Tests
 			Assert.True(tomatoes.CheckForCollisions(stage));
 			tomatoes.Update(12.99, stage);
 			Assert.True(tomatoes.IsOkToAdd());
+
+			// A player in the top-left corner is thrown at from the right and from below too,
+			// by tomatoes that fly left and up.
+			Tomato tomato = new Tomato(game.Engine, game.Graphics);
+			tomato.UpdatePlayerLocation(new sybeDor.Rectangle(0.0f, 0.0f, 1.0, 1.0));
+			bool bLeftAndUp = false;
+			for (int i = 0; i < 30 && !bLeftAndUp; i++)
+			{
+				tomato.ResetThrow();
+				tomato.Update(0.0);
+				Point before = new Point(tomato.GetBounds().Center.X, tomato.GetBounds().Center.Y);
+				tomato.Update(0.01);
+				bLeftAndUp = tomato.GetBounds().Center.X < before.X && tomato.GetBounds().Center.Y < before.Y;
+			}
+			Assert.True(bLeftAndUp);
 		}
 
 		[Fact]

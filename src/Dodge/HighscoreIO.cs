@@ -18,12 +18,12 @@ namespace Dodge
 		
 		public static void Load()
 		{
+			StreamReader str = null;
 			try
 			{
 				byte[] buf = new byte[8096];
 				string hsfile = "/Documents/Highscores/hs.txt";
 				
-				StreamReader str;
 				try
 				{
 					str = new StreamReader(hsfile);
@@ -63,6 +63,7 @@ namespace Dodge
 			catch(Exception e)
 			{
 				Console.WriteLine(e.ToString());
+				if(str != null) str.Close();
 			}
 		}
 

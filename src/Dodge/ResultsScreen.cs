@@ -88,7 +88,7 @@ namespace Dodge
             m_pScoreboard.Draw(fDeltaTime);
             m_pTabSet.Draw(fDeltaTime);
             sybeDor.SampleDraw.DrawText("Play Again!", 0xffffffff, m_pLargeFont, 780, 550);
-            sybeDor.SampleDraw.DrawText("Score:" + m_iRoundScore, 0xffffffff, m_pLargeFont, (int)(900 - Math.Floor(Math.Log10(m_iRoundScore) + 1) * 25.0), 75);
+            sybeDor.SampleDraw.DrawText("Score:" + m_iRoundScore, 0xffffffff, m_pLargeFont, (int)(900 - Math.Floor(Math.Log10(Math.Max(m_iRoundScore, 1)) + 1) * 25.0), 75);
             sybeDor.SampleDraw.DrawText("About", 0xffffffff, m_pSmallFont, 1150, 10);
             m_pPlayerLose.Render();
         }

@@ -18,6 +18,7 @@ namespace Dodge
 			GAME_MENU,
 		}
 		
+		Bgm m_pBgm;
 		BgmPlayer m_pBgmPlayer;
 		
 		// General opening scene stuff
@@ -101,6 +102,7 @@ namespace Dodge
 			m_iCurrentSong = ++m_iCurrentSong % NO_OF_SONGS;
 			
 			m_pBgmPlayer.Dispose();
+			m_pBgm.Dispose();
 			
 			Bgm bgm = null;
 			switch(m_iCurrentSong)
@@ -120,6 +122,7 @@ namespace Dodge
 			}
 			
 			
+			m_pBgm = bgm;
 			m_pBgmPlayer = bgm.CreatePlayer();
 			m_pBgmPlayer.Play();
 		}
@@ -131,6 +134,8 @@ namespace Dodge
 			// Stop playing what's being played
 			if(m_pBgmPlayer != null)
 				m_pBgmPlayer.Dispose();
+			if(m_pBgm != null)
+				m_pBgm.Dispose();
 			
 			// Change playing state
 			switch(eState)
@@ -138,6 +143,7 @@ namespace Dodge
 				case State.GAME_MENU:
 				{
 					Bgm bgm = new Bgm("/Application/resources/sound/Sidewalk Shade.mp3");
+					m_pBgm = bgm;
 					m_pBgmPlayer = bgm.CreatePlayer();
 					m_pBgmPlayer.Loop = true;
 				}
@@ -152,6 +158,7 @@ namespace Dodge
 				case State.GAME_SPLASH:
 				{
 					Bgm bgm = new Bgm("/Application/resources/sound/Brightly Fancy.mp3");
+					m_pBgm = bgm;
 					m_pBgmPlayer = bgm.CreatePlayer();
 					m_pBgmPlayer.Loop = true;
 				}
@@ -172,6 +179,8 @@ namespace Dodge
 		{
 			int iSoundIndex = new Random().Next(NO_OF_SPLAT_SOUNDS);
 			
+			if(m_pSoundPlayerSplat != null)
+				m_pSoundPlayerSplat.Dispose();
 			m_pSoundPlayerSplat = m_pSplatSounds[iSoundIndex].CreatePlayer();
 			m_pSoundPlayerSplat.Play();
 		}

@@ -79,6 +79,7 @@ namespace Dodge
 		
 		public void HandleInput(List<TouchData> pTouchPoints)
 		{
+			if(!m_bEnabled) return;
 			foreach(TouchData pTouch in pTouchPoints)
 			{
 				// Convert touch status to real world coordinates

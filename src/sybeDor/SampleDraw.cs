@@ -95,8 +95,8 @@ namespace sybeDor
 			viewMatrix = Matrix4.LookAt(new Vector3(0, Height, 0), new Vector3(0, Height, 1), new Vector3(0, -1, 0));
 		
 			// 四角形の頂点バッファを作成
-			int numVertices = 4;	// x(float),y(float)
-			rectVertices = new VertexBuffer(numVertices, VertexFormat.Float2);
+			int numVertices = 4;	// x(float),y(float),z(float)
+			rectVertices = new VertexBuffer(numVertices, VertexFormat.Float3);
 			// Listed in fan order (0,0), (1,0), (1,1), (0,1), so a TriangleFan over the four
 			// points fills the square.
 			rectVertices.SetVertices(0, new float[] {
@@ -107,8 +107,8 @@ namespace sybeDor
 			});
 
 			// 円の頂点バッファを作成
-			int numCircleVertices = 36;	// x(float),y(float)
-			circleVertices = new VertexBuffer(numCircleVertices, VertexFormat.Float2);
+			int numCircleVertices = 36;	// x(float),y(float),z(float)
+			circleVertices = new VertexBuffer(numCircleVertices, VertexFormat.Float3);
 			float[] cv = new float[numCircleVertices * 3];
 			for (int i = 0; i < numCircleVertices; i++)
 			{
@@ -241,15 +241,15 @@ namespace sybeDor
 		/// <param name="positionY">テクスチャの左上のピクセル位置Y(px).</param>
 		public static void AddSprite(string key, string text, uint argb, Font font, int positionX, int positionY)
 		{
-			// If a sprite is already stored under the text, only its position changes; no new
+			// If a sprite is already stored under the key, only its position changes; no new
 			// texture is built, and the stored sprite keeps its colour and font.
-			if (!spriteDict.ContainsKey(text))
+			if (!spriteDict.ContainsKey(key))
 			{
 				AddSprite(key, new SampleSprite(text, argb, font, positionX, positionY));
 			}
 			else
 			{
-				SampleSprite s = spriteDict[text];
+				SampleSprite s = spriteDict[key];
 				s.PositionX = positionX;
 				s.PositionY = positionY;
 			}
@@ -545,6 +545,7 @@ namespace sybeDor
 			System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName);
 			byte[] shaderFileBytes = new byte[stream.Length];
 			stream.Read(shaderFileBytes, 0, shaderFileBytes.Length);
+			stream.Dispose();
 			var shaderFile = new ShaderProgram(shaderFileBytes);
 
 			// Slot 0 is the vertex position and slot 1 the texture coordinate; DrawSprite relies
@@ -572,6 +573,7 @@ namespace sybeDor
 			System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName);
 			byte[] shaderFileBytes = new byte[stream.Length];
 			stream.Read(shaderFileBytes, 0, shaderFileBytes.Length);
+			stream.Dispose();
 			var shaderFile = new ShaderProgram(shaderFileBytes);
 
 			shaderFile.SetAttributeBinding(0, "a_Position");

@@ -13,7 +13,7 @@ namespace sybeDor
 	// Projectile used in Level
 	public class VikingHelmet : Projectile
 	{
-		private const int SUM_OF_WEIGHTS = 27;
+		private const int SUM_OF_WEIGHTS = 28;
 		
 		private GameFramework engine;
 		private int[] Weights = { 2, 2, 3, 3, 4, 4, 3, 3, 2, 2 };
@@ -182,7 +182,7 @@ namespace sybeDor
 	//class for projectile used in Level
 	public class Tomato : Projectile
 	{
-	    private const int SUM_OF_WEIGHTS = 27;
+	    private const int SUM_OF_WEIGHTS = 28;
 	
 		private GameFramework engine;
 		private int[] Weights = { 2, 2, 3, 3, 4, 4, 3, 3, 2, 2 };
@@ -320,7 +320,7 @@ namespace sybeDor
 			}
             
             Speed = new Point((end.X - start.X) / 2, (end.Y - start.Y) / 2);
-            if (Speed.X < 100 && Speed.Y < 100)
+            if (Math.Abs(Speed.X) < 100 && Math.Abs(Speed.Y) < 100)
             {
             	ResetThrow();
             }
