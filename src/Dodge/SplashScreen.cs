@@ -36,7 +36,7 @@ namespace Dodge
             }
             m_fStateTime = 0.0f;
             m_eScreenState = ScreenStates.STATE_SPLASH;
-            m_pBackground = new sybeDor.SimpleSprite(pGraphics, sybeDor.Assets.menuBackgrounTexture);
+            m_pBackground = new sybeDor.SimpleSprite(pGraphics, sybeDor.Assets.menuBackgroundTexture);
             m_pFont = new Sce.PlayStation.Core.Imaging.Font("/Application/resources/font.ttf", 60, Sce.PlayStation.Core.Imaging.FontStyle.Regular);
             m_fTweenStateTime = 0.0f;
             m_bRenderedOnce = false;

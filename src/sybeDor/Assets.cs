@@ -27,7 +27,7 @@ namespace sybeDor
 		public static Texture2D 	coinTexture;
 		public static Texture2D 	tomatoTexture;
 		public static Texture2D 	vikingHelmetTexture;
-		public static Texture2D 	menuBackgrounTexture; //actually an opening screen
+		public static Texture2D 	menuBackgroundTexture; //actually an opening screen
 		public static Texture2D 	tabTexture; //for instructions
 
 		// Scoreboard Assets
@@ -44,7 +44,7 @@ namespace sybeDor
 		public static void Preload()
 		{
 			// The false argument asks for no mipmaps, as in every texture loaded here.
-			menuBackgrounTexture = new Texture2D ("/Application/resources/menuBackground.png", false);
+			menuBackgroundTexture = new Texture2D ("/Application/resources/menuBackground.png", false);
 		}
 		/// <summary>
 		/// Load all assets that are not preloaded
@@ -78,10 +78,10 @@ namespace sybeDor
 		{
 			// Needs both Preload and Load to have run, because the cutscene textures come from
 			// Load; otherwise a Dispose call here meets a null field.
-			menuBackgrounTexture.Dispose ();
+			menuBackgroundTexture.Dispose ();
 			// Setting the field to null means any later use fails at once instead of drawing with
 			// a disposed texture.
-			menuBackgrounTexture = null;
+			menuBackgroundTexture = null;
 			cutscene1Background.Dispose ();
 			cutscene1Background = null;
 			cutscene2Background.Dispose ();
