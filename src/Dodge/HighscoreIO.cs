@@ -21,7 +21,6 @@ namespace Dodge
 			StreamReader str = null;
 			try
 			{
-				byte[] buf = new byte[8096];
 				string hsfile = "/Documents/Highscores/hs.txt";
 				
 				try

@@ -142,9 +142,8 @@ namespace Dodge
 			{
 				case State.GAME_MENU:
 				{
-					Bgm bgm = new Bgm("/Application/resources/sound/Sidewalk Shade.mp3");
-					m_pBgm = bgm;
-					m_pBgmPlayer = bgm.CreatePlayer();
+					m_pBgm = new Bgm("/Application/resources/sound/Sidewalk Shade.mp3");
+					m_pBgmPlayer = m_pBgm.CreatePlayer();
 					m_pBgmPlayer.Loop = true;
 				}
 				break;
@@ -157,9 +156,8 @@ namespace Dodge
 				
 				case State.GAME_SPLASH:
 				{
-					Bgm bgm = new Bgm("/Application/resources/sound/Brightly Fancy.mp3");
-					m_pBgm = bgm;
-					m_pBgmPlayer = bgm.CreatePlayer();
+					m_pBgm = new Bgm("/Application/resources/sound/Brightly Fancy.mp3");
+					m_pBgmPlayer = m_pBgm.CreatePlayer();
 					m_pBgmPlayer.Loop = true;
 				}
 				break;

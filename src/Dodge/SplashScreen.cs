@@ -86,7 +86,7 @@ namespace Dodge
             m_pBackground.Render();
 
             int iDelta = m_iTextEndPos - m_iTextStartPos;
-            float fTimeInPercent = (float)Math.Min(m_fTweenStateTime / m_fTimeToTween, 1.0f);
+            float fTimeInPercent = Math.Min(m_fTweenStateTime / m_fTimeToTween, 1.0f);
             int iCurrentPos = (int)(iDelta * fTimeInPercent + m_iTextStartPos);
             if (m_fStateTime < 3.0f)
             {

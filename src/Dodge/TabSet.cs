@@ -58,13 +58,13 @@ namespace Dodge
 				if(i == iTabIndex)
 				{
 					// Highlighted button
-					m_pTabs[i].SetTextureCoord((float)(Assets.tabTexture.Width / 2), 0.0f, 
+					m_pTabs[i].SetTextureCoord(Assets.tabTexture.Width / 2, 0.0f, 
 					                           Assets.tabTexture.Width, Assets.tabTexture.Height);
 				}
 				else
 				{
 					// Normal button
-					m_pTabs[i].SetTextureCoord(0.0f, 0.0f, (float)(Assets.tabTexture.Width / 2),
+					m_pTabs[i].SetTextureCoord(0.0f, 0.0f, Assets.tabTexture.Width / 2,
 					                           Assets.tabTexture.Height);
 				}
 			}

@@ -64,19 +64,18 @@ namespace sybeDor
 		
 		public void SetBounce(float deltaTime)
 		{
-			float angle;
 			if(m_bBounceRight){
 				
 				// The angle changes by 0.6 per unit of deltaTime until it passes plus or minus
 				// 0.05, then the direction reverses, giving a small rocking motion.
-				sprite.Rotate(angle = sprite.angle + 0.6f * deltaTime);
+				sprite.Rotate(sprite.angle + 0.6f * deltaTime);
 				if(sprite.angle > 0.05f){
 					m_bBounceRight = false;
 				}
 				
 			}
 			else{
-				sprite.Rotate(angle = sprite.angle - 0.6f * deltaTime);
+				sprite.Rotate(sprite.angle - 0.6f * deltaTime);
 				if(sprite.angle < -0.05f){
 					m_bBounceRight = true;
 				}

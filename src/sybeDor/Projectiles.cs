@@ -136,7 +136,6 @@ namespace sybeDor
             end = RotatePoint(new Point((float)lastKnownPlayerLocation.GetTopLeftX(), (float)lastKnownPlayerLocation.GetTopLeftY()), 
                                               start, rand.Next(30) - 15);
             
-            float length = (float)Math.Sqrt(((start.X - end.X) * (start.X - end.X) + (start.Y - end.Y) * (start.Y - end.Y)));
             Speed = new Point((end.X - start.X) / 2, (end.Y - start.Y) / 2);
             throwTime = 0.0;
 		}
@@ -428,7 +427,6 @@ namespace sybeDor
 			Random rand = new Random();
 			int newX = rand.Next(1024) + 128;
 			int newY = rand.Next(576) + 72;
-			Point start = new Point(newX, newY);
 			
 			sprite.Position.X = newX;
             sprite.Position.Y = newY;

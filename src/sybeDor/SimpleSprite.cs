@@ -85,8 +85,8 @@ namespace sybeDor
 			
 		    this.graphics = graphics;
 		    this.texture = texture;
-			this.width    = (float)texture.Width;
-	        this.height   = (float)texture.Height;
+			this.width    = texture.Width;
+	        this.height   = texture.Height;
 			this.angle = 0.0f;
 	        
 			// A unit quad starting at the origin; Rotate later replaces it with one centred on the
@@ -208,9 +208,6 @@ namespace sybeDor
 
 		private static ShaderProgram CreateSimpleSpriteShader()
 		{
-			string[] shaderFiles = 
-				System.IO.Directory.GetFiles("/Application/shaders/");
-        
 			 ShaderProgram _shaderProgram= new ShaderProgram("/Application/shaders/SimpleSprite.cgx");
 			// Uniform slot 0 is the world matrix that Render sets before each draw.
 			_shaderProgram.SetUniformBinding(0, "u_WorldMatrix");
