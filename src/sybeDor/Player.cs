@@ -4,6 +4,7 @@
  * position in range and recentres the collision rectangle on the sprite. HandleTouch must first
  * see a Down event near the sprite before Move events drag it; an Up event releases it.
  */
+using Dodge;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.Core.Graphics;
@@ -45,8 +46,8 @@ namespace sybeDor
 		{
 			
 			// Only the horizontal position is held within 0 to 1280; Y is left unclamped.
-			if(sprite.Position.X > 1280){
-				sprite.Position.X = 1280;
+			if(sprite.Position.X > Constants.WIDTH){
+				sprite.Position.X = Constants.WIDTH;
 			}
 			else if(sprite.Position.X < 0){
 				sprite.Position.X = 0;
@@ -88,8 +89,8 @@ namespace sybeDor
 		{
 			// The +0.5 shift maps touch values from -0.5..0.5 onto pixels, so a touch X of 0.0
 			// becomes 640 and 0.5 becomes 1280.
-			int x = (int)((0.5 + touch.X) * 1280d);
-			int y = (int)((0.5 + touch.Y) * 720d);
+			int x = (int)((0.5 + touch.X) * Constants.WIDTH);
+			int y = (int)((0.5 + touch.Y) * Constants.HEIGHT);
 			
 			if(touch.Status == TouchStatus.Down)
 			{
@@ -122,7 +123,7 @@ namespace sybeDor
 			m_iLives--;
 			// Picks frame 3 minus lives; with 2 lives left, the frame runs from Width/3 to
 			// 2*Width/3, the second picture.
-			sprite.SetTextureCoord((3 - m_iLives)*Assets.operaPlayerTexture.Width/3, 0, (3-(m_iLives-1))*Assets.operaPlayerTexture.Width/3, Assets.operaPlayerTexture.Height);
+			sprite.SetTextureCoord((INITIAL_LIVES - m_iLives)*Assets.operaPlayerTexture.Width/FRAMES_IN_ANIMATION, 0, (INITIAL_LIVES-(m_iLives-1))*Assets.operaPlayerTexture.Width/FRAMES_IN_ANIMATION, Assets.operaPlayerTexture.Height);
 		}
 		
 		public bool IsDead()

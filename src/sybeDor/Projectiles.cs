@@ -1,4 +1,5 @@
 using System;
+using Dodge;
 using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Environment;
 using Sce.PlayStation.Core.Graphics;
@@ -55,7 +56,7 @@ namespace sybeDor
             sprite.Position.Y = (float)(start.Y + throwTime * Speed.Y);
             
             // remove this projectile if out of bounds
-            if(sprite.Position.X < 0 || sprite.Position.X > 1280 || sprite.Position.Y < 0 || sprite.Position.Y > 720)
+            if(sprite.Position.X < 0 || sprite.Position.X > Constants.WIDTH || sprite.Position.Y < 0 || sprite.Position.Y > Constants.HEIGHT)
             	dead = true;
             
             sprite.Rotate (sprite.angle + 10.0f * (float)deltaTime);
@@ -77,9 +78,9 @@ namespace sybeDor
             {
                 if (startPoint.X == 0)
                     spawnLine = 0; // left
-                else if (startPoint.Y == 720)
+                else if (startPoint.Y == Constants.HEIGHT)
                     spawnLine = 1; // below
-                else if (startPoint.X == 1280)
+                else if (startPoint.X == Constants.WIDTH)
                     spawnLine = 2; // right
                 else
                     spawnLine = 3; // top
@@ -110,18 +111,18 @@ namespace sybeDor
                 if (randLine == 0)
                     x = 0; //left
                 else
-                    x = 1280; //right
+                    x = Constants.WIDTH; //right
 
-                y = (720 / (tempPosition + 1));
+                y = (Constants.HEIGHT / (tempPosition + 1));
 
             }
             else
             {
-                x = (1280 / (tempPosition + 1));
+                x = (Constants.WIDTH / (tempPosition + 1));
                 if (randLine == 3)
                     y = 0; //top 
                 else
-                    y = 720; //bottom
+                    y = Constants.HEIGHT; //bottom
             }
             if (start != null && start.X==x && start.Y==y)
                 return RandomPoint(start);
@@ -223,7 +224,7 @@ namespace sybeDor
             sprite.Position.Y = (float)(start.Y + throwTime * Speed.Y);
             
             // remove this projectile if out of bounds
-            if (sprite.Position.X < 0 || sprite.Position.X > 1280 || sprite.Position.Y < 0 || sprite.Position.Y > 720)
+            if (sprite.Position.X < 0 || sprite.Position.X > Constants.WIDTH || sprite.Position.Y < 0 || sprite.Position.Y > Constants.HEIGHT)
             {
                 if (insideBigTomato)
                     dead = true;
@@ -250,9 +251,9 @@ namespace sybeDor
             {
                 if (startPoint.X == 0)
                     spawnLine = 0; // left
-                else if (startPoint.Y == 720)
+                else if (startPoint.Y == Constants.HEIGHT)
                     spawnLine = 1; // below
-                else if (startPoint.X == 1280)
+                else if (startPoint.X == Constants.WIDTH)
                     spawnLine = 2; // right
                 else
                     spawnLine = 3; // top
@@ -283,18 +284,18 @@ namespace sybeDor
                 if (randLine == 0)
                     x = 0; //left
                 else
-                    x = 1280; //right
+                    x = Constants.WIDTH; //right
 
-                y = (720 / (tempPosition + 1));
+                y = (Constants.HEIGHT / (tempPosition + 1));
 
             }
             else
             {
-                x = (1280 / (tempPosition + 1));
+                x = (Constants.WIDTH / (tempPosition + 1));
                 if (randLine == 3)
                     y = 0; //top 
                 else
-                    y = 720; //bottom
+                    y = Constants.HEIGHT; //bottom
             }
             if (start != null && start.X == x && start.Y == y)
                 return RandomPoint(start);
@@ -399,7 +400,7 @@ namespace sybeDor
 			circleBounds = new Circle(sprite.Position.X + sprite.Width / 2, sprite.Position.Y + sprite.Height / 2,
 				20.0f);
 
-			frames = new Animation(0.1f, 6);
+			frames = new Animation(0.1f, FRAMESINANIMATION);
 			lifeLeft = COIN_LIFE;
 			stateTime = 0.0;
 		}
@@ -417,7 +418,7 @@ namespace sybeDor
 		public override void Draw (double deltaTime)
 		{
 			int frame = frames.GetFrame(stateTime);
-			sprite.SetTextureCoord(texture.Width/6 * frame, 0, texture.Width/6 * (frame + 1), texture.Height);
+			sprite.SetTextureCoord(texture.Width/FRAMESINANIMATION * frame, 0, texture.Width/FRAMESINANIMATION * (frame + 1), texture.Height);
 			
 			sprite.Render();
 		}
