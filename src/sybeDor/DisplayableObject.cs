@@ -12,7 +12,7 @@ namespace sybeDor
 {
 	public abstract class DisplayableObject
 	{
-		protected Texture2D j;
+		protected Texture2D texture;
 		protected SimpleSprite sprite;
 		public int state;
 		public Rectangle bounds;
