@@ -33,7 +33,7 @@ namespace Dodge
 					Directory.CreateDirectory("/Documents/Highscores");
 					
 					// create file
-					File.Create("/Documents/Highscores/hs.txt").Close();
+					File.Create(hsfile).Close();
 					
 					// save
 					Save();
